@@ -90,9 +90,7 @@ public class Validation : ComponentBase
             content.AddAttribute(8, "class", "form-group");
             content.AddMarkupContent(10, "<label>Username:</label>\n        ");
             content.OpenComponent<InputText>(11);
-            // oninput fires before ValueChanged has updated login.Id, so a keystroke may be
-            // validated against the value from the previous change.
-            content.AddComponentParameter(12, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, HandlerInputChange));
+            content.AddComponentParameter(12, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, e => { login.Id = (string)e.Value!; HandlerInputChange(); }));
             content.AddComponentParameter(13, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, HandlerInputChange));
             content.AddComponentParameter(14, "Value", login.Id);
             content.AddComponentParameter(15, "ValueChanged", EventCallback.Factory.Create<string>(this, value => login.Id = value));
@@ -118,7 +116,7 @@ public class Validation : ComponentBase
             content.AddAttribute(23, "class", "form-group");
             content.AddMarkupContent(25, "<label>PW:</label>\n        ");
             content.OpenComponent<InputText>(26);
-            content.AddComponentParameter(27, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, HandlerInputChange));
+            content.AddComponentParameter(27, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, e => { login.Pw = (string)e.Value!; HandlerInputChange(); }));
             content.AddComponentParameter(28, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, HandlerInputChange));
             content.AddComponentParameter(29, "Value", login.Pw);
             content.AddComponentParameter(30, "ValueChanged", EventCallback.Factory.Create<string>(this, value => login.Pw = value));
@@ -142,7 +140,7 @@ public class Validation : ComponentBase
             content.AddAttribute(38, "class", "form-group");
             content.AddMarkupContent(40, "<label>Email:</label>\n        ");
             content.OpenComponent<InputText>(41);
-            content.AddComponentParameter(42, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, HandlerInputChange));
+            content.AddComponentParameter(42, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, e => { login.Email = (string)e.Value!; HandlerInputChange(); }));
             content.AddComponentParameter(43, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, HandlerInputChange));
             content.AddComponentParameter(44, "Value", login.Email);
             content.AddComponentParameter(45, "ValueChanged", EventCallback.Factory.Create<string>(this, value => login.Email = value));
