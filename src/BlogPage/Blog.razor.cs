@@ -44,13 +44,15 @@ namespace BlazorApp.Components.Pages.BlogPage
             isEdit = isEdit.Toggle();
             if (isEdit is true){
                 var post = BlogService.Instance.ReadPost(id);
+                if (post is null) { isEdit = false; return; }
                 title = post.Title;
                 content = post.Content;
                 this.id = post.Id;
             }
             else
             {
-                BlogService.Instance.UpdatePost(BlogService.Instance.ReadPost(id), title, content);
+                var post = BlogService.Instance.ReadPost(id);
+                if (post is not null) BlogService.Instance.UpdatePost(post, title, content);
             }
         }
         protected override void BuildRenderTree(RenderTreeBuilder builder)

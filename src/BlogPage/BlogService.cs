@@ -27,16 +27,21 @@ namespace BlazorApp.Components.Pages.BlogPage{
         }
 
         public void CreatePost(PostItem post){
+            lock(posts){
             if(posts.Count>0){post.Id = posts[posts.Count-1].Id+1;}else{post.Id=1;}
             posts.Add(post);
+            }
         }
         public List<PostItem> ReadPosts(){
+            lock(posts){
             foreach(var post in posts)
                 Console.WriteLine($"READ {post.Id} : {post.Title} = {post.Content}");
-            return posts;
+            return posts.ToList();
+            }
         }
 
         public PostItem? ReadPost(int id){
+            lock(posts)
             foreach(var post in posts){
                 if(post.Id == id){
                     return post;
@@ -49,8 +54,10 @@ namespace BlazorApp.Components.Pages.BlogPage{
             post.Content = content;
         }
         public void DeletePost(int id){
+            lock(posts){
             var post = ReadPost(id);
             posts.Remove(post!);
+            }
         }
     }
 }
