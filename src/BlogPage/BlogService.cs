@@ -21,6 +21,7 @@ namespace BlazorApp.Components.Pages.BlogPage{
     public class BlogService{
         private static Lazy<BlogService> _instance = new(()=>new BlogService());
         private List<PostItem> posts = new List<PostItem>();
+        private int lastId = 0;
 
         public static BlogService Instance = _instance.Value;
         private BlogService(){
@@ -28,7 +29,7 @@ namespace BlazorApp.Components.Pages.BlogPage{
 
         public void CreatePost(PostItem post){
             lock(posts){
-            if(posts.Count>0){post.Id = posts[posts.Count-1].Id+1;}else{post.Id=1;}
+            post.Id = ++lastId;
             posts.Add(post);
             }
         }

@@ -41,6 +41,24 @@ public class BlogTests : BunitContext
     }
 
     [Fact]
+    public void ANewPostDoesNotTakeTheIdOfADeletedPostStillBeingEdited()
+    {
+        var marker = Guid.NewGuid().ToString();
+        BlogService.Instance.CreatePost(new PostItem { Title = marker + "old", Content = "" });
+        var editor = Render<Blog>();
+        var other = Render<Blog>();
+        IElement Post(IRenderedComponent<Blog> cut, string title) => cut.FindAll("li").Single(li => li.QuerySelector("h4")!.TextContent == title);
+
+        Post(editor, marker + "old").QuerySelectorAll("button")[0].Click();
+        Post(other, marker + "old").QuerySelectorAll("button")[1].Click();
+        other.Find("input").Change(marker + "new");
+        other.FindAll("button").Last().Click();
+        editor.FindAll("button").Last().Click();
+        Assert.NotNull(Post(editor, marker + "new"));
+        Assert.DoesNotContain(marker + "old", editor.Markup);
+    }
+
+    [Fact]
     public void SingletonCountsEachCall()
     {
         var before = Singleton.Instance.DoSomething(0);
