@@ -7,7 +7,7 @@ using BlazorApp.PrefixCSharp;
 namespace BlazorApp.Components.Pages.BlogPage
 {
     [Route("/blog")]
-    [__PrivateComponentRenderMode]
+    [InteractiveServerMode]
     public class Blog: ComponentBase
     {
         private const string CssScope = "b-yzv2llfl6l";
@@ -135,11 +135,9 @@ namespace BlazorApp.Components.Pages.BlogPage
             builder.CloseElement();
         }
 
-        private sealed class __PrivateComponentRenderModeAttribute : RenderModeAttribute
+        private sealed class InteractiveServerModeAttribute : RenderModeAttribute
         {
-            private static IComponentRenderMode ModeImpl => RenderMode.InteractiveServer;
-
-            public override IComponentRenderMode Mode => ModeImpl;
+            public override IComponentRenderMode Mode => RenderMode.InteractiveServer;
         }
     }
 }
