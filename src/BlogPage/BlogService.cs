@@ -48,7 +48,7 @@ namespace BlazorApp.Components.Pages.BlogPage{
                     return post;
                 }
             }
-            return null!;
+            return null;
         }
         public void UpdatePost(PostItem post, string title,string content){
             post.Title = title;
